@@ -39,7 +39,7 @@ public class tk2dcam : MonoBehaviour
     {
         bool level_completed = car.GetComponent<CollisionScript>().level_completed;
         bool levelStarted = GameObject.Find("timer").GetComponent<play>().levelStarted;
-        gameover = car.GetComponent<CollisionScript>().game_over;
+        gameover = gameover || car.GetComponent<CollisionScript>().game_over;
         // Fires only once time is up, the game is not already over, the level is not completed,
         // and the level has started.
         if (count <= 0 && !gameover && !level_completed && levelStarted)
