@@ -331,7 +331,7 @@ public class CollisionScript : MonoBehaviour {
 
 	public void letStart(){
 		startAnim ();
-		Invoke ("changeControlles", 2f);
+		Invoke ("changeControllesToTruck", 2f);
 	}
 
 	public void changeControllesToTruck(){
