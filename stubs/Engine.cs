@@ -44,10 +44,12 @@ namespace UnityEngine
 				if (t.due <= scaledTime + 1e-6 && timers.Remove(t) && !t.owner.destroyed) t.run();
 		}
 
-		static void Call(MonoBehaviour b, string method)
+		/// <summary>Calls b's method of that name with no arguments, public or private; false when it has none.</summary>
+		internal static bool Call(MonoBehaviour b, string method)
 		{
 			var m = b.GetType().GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null);
 			m?.Invoke(b, System.Reflection.BindingFlags.DoNotWrapExceptions, null, null, null);
+			return m != null;
 		}
 
 		internal static void Schedule(MonoBehaviour owner, float delay, Action run)

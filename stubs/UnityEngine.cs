@@ -99,11 +99,8 @@ namespace UnityEngine
 		{
 			Engine.Schedule(this, time, () =>
 			{
-				MethodInfo m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-				if (m == null)
+				if (!Engine.Call(this, methodName))
 					Debug.LogError("Trying to Invoke method: " + GetType().Name + "." + methodName + " couldn't be called.");
-				else
-					m.Invoke(this, BindingFlags.DoNotWrapExceptions, null, null, null);
 			});
 		}
 
