@@ -245,6 +245,8 @@ public class CollisionScript : MonoBehaviour {
 
 
 				car.GetComponent<Rigidbody> ().isKinematic = true;
+				level_completed = true;
+				collided = true;
 				levelComplete ();
 
 			}

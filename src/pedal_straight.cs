@@ -12,7 +12,7 @@ public class pedal_straight : MonoBehaviour {
 		i++;
 		if (i % 5 == 0) {
 			// Every fifth frame the pedal is forced back to a fixed Z angle of -178.826.
-			gameObject.transform.rotation = Quaternion.Euler (new Vector3(gameObject.transform.localRotation.x,gameObject.transform.localRotation.y,-178.826f));
+			gameObject.transform.rotation = Quaternion.Euler (new Vector3(gameObject.transform.rotation.eulerAngles.x,gameObject.transform.rotation.eulerAngles.y,-178.826f));
 		}
 	}
 }

@@ -20,7 +20,9 @@ public class slow_motion : MonoBehaviour {
 	void OnTriggerExit(Collider other){
 		// Normal time returns after 0.35 scaled seconds, which is longer in real time at 0.2
 		// scale.
-		Invoke ("RESUME_TIME", 0.35f);
+		if(other.tag == "JET"){
+			Invoke ("RESUME_TIME", 0.35f);
+		}
 	}
 
 	void RESUME_TIME(){

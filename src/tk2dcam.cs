@@ -58,6 +58,7 @@ public class tk2dcam : MonoBehaviour
         
         //Timer
         count -= Time.deltaTime;
+        if (count < 0) count = 0;
         // Example: a count of 125.7 gives min 2 and sec 5, shown as 02:05.
         float min = Mathf.FloorToInt(count / 60);
         float sec = Mathf.FloorToInt(count % 60);

@@ -178,8 +178,9 @@ public class JobTests : IDisposable
 		Assert.True(O("intermediate").activeSelf);
 		Assert.Equal(169f, O("intermediate").transform.localPosition.x, 2);
 		Assert.Equal(1, Truck.int_count);
-		Steps("enter:Truck:intermediate", "1.2");
+		Steps("enter:Truck:intermediate", "0.5", "enter:Truck:intermediate", "hit:Truck:TrafficCar", "0.6");
 		Assert.True(In("level_complete_screen"));
+		Assert.False(Truck.game_over);
 	}
 
 	[Theory]
