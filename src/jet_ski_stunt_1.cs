@@ -55,12 +55,12 @@ public class jet_ski_stunt_1 : MonoBehaviour {
 				for (int i = 1; i < 5; i++) {
 					GameObject.Find ("Tile"+i).GetComponent<BoxCollider>().isTrigger = false;
 				}
-				Invoke ("cam_fo0", 1);
+				Invoke ("cam_off", 1);
 			}
 		}
 	}
 
-	void cam_fo0(){
+	void cam_off(){
 		GameObject.Find("0A").transform.FindChild("CameraX").gameObject.SetActive (false);
 	}
 }

@@ -23,7 +23,7 @@ public class tk2dcam : MonoBehaviour
     public GameObject m_camera;
 
     private bool gameover;
-    private bool forArmUp;
+    private bool forkArmUp;
 
     public float count = 200.0f;
 
@@ -84,15 +84,15 @@ public class tk2dcam : MonoBehaviour
     /// </summary>
     void forkLifterArm()
     {
-        if (!forArmUp)
+        if (!forkArmUp)
         {
             iTween.MoveTo(arm, iTween.Hash("y", 28f, "time", 2f, "delay", 0f, "isLocal", true, "easetype", iTween.EaseType.linear));
-            forArmUp = true;
+            forkArmUp = true;
         }
         else
         {
             iTween.MoveTo(arm, iTween.Hash("y", 13.5f, "time", 2f, "delay", 0f, "isLocal", true, "easetype", iTween.EaseType.linear));
-            forArmUp = false;
+            forkArmUp = false;
         }
 
     }
