@@ -428,8 +428,7 @@ public class CollisionScript : MonoBehaviour {
 		// A level is unlocked only when the player finishes the highest unlocked one, and the
 		// count stops at 8. For example, Level 3 after playing 3 becomes 4, replaying 2 leaves it
 		// at 3, and Level 8 stays 8.
-		int i = 0;
-		i = PlayerPrefs.GetInt ("Level");
+		int i = PlayerPrefs.GetInt ("Level");
 		if (i == PlayerPrefs.GetInt("levelConditions") && i < 8) {
 			i++;
 			PlayerPrefs.SetInt ("Level", i);

@@ -164,8 +164,7 @@ public class loadUnload : MonoBehaviour
                         // Lifts dummyTruck 200 units up, clear of the play area, before the car
                         // takes its place.
                         car.GetComponent<CollisionScript>().dummyTruck.transform.position = new Vector3(0f, 200f, 0f);
-                        Vector3 t = new Vector3(402, 1.79f, 521);
-                        car.transform.position = t;
+                        car.transform.position = new Vector3(402, 1.79f, 521);
                         car.transform.rotation = Quaternion.Euler(0, 180, 0);
                         // This sets localPosition, unlike the other branches, so the value is
                         // relative to point's parent.

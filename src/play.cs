@@ -73,8 +73,7 @@ public class play : MonoBehaviour
 
         if (levelCondition == 1)
         {
-            Vector3 t = new Vector3(215, 1.79f, 154);
-            car.transform.position = t;
+            car.transform.position = new Vector3(215, 1.79f, 154);
             car.transform.rotation = Quaternion.Euler(0, 0, 0);
             car.GetComponent<Rigidbody>().isKinematic = false;
             parkingPoint.SetActive(true);
@@ -93,8 +92,7 @@ public class play : MonoBehaviour
         // The level checks below are separate ifs, but at most one of them matches.
         if (levelCondition == 2)
         {
-            Vector3 t = new Vector3(188, 1.79f, 701);
-            car.transform.position = t;
+            car.transform.position = new Vector3(188, 1.79f, 701);
             car.transform.rotation = Quaternion.Euler(0, 90, 0);
             car.GetComponent<Rigidbody>().isKinematic = false;
             parkingPoint.SetActive(true);
@@ -107,8 +105,7 @@ public class play : MonoBehaviour
         // Levels 3 and 7 set no position for point, so it stays where the scene left it.
         if (levelCondition == 3)
         {
-            Vector3 t = new Vector3(402, 1.79f, 525);
-            car.transform.position = t;
+            car.transform.position = new Vector3(402, 1.79f, 525);
             car.transform.rotation = Quaternion.Euler(0, 180, 0);
             car.GetComponent<Rigidbody>().isKinematic = false;
             parkingPoint.SetActive(true);
@@ -118,8 +115,7 @@ public class play : MonoBehaviour
         }
         if (levelCondition == 4)
         {
-            Vector3 t = new Vector3(326, 1.79f, 573);
-            car.transform.position = t;
+            car.transform.position = new Vector3(326, 1.79f, 573);
             car.transform.rotation = Quaternion.Euler(0, 180, 0);
             car.GetComponent<Rigidbody>().isKinematic = false;
             parkingPoint.SetActive(true);
@@ -134,8 +130,7 @@ public class play : MonoBehaviour
         // loadUnload.
         if (levelCondition == 5)
         {
-            Vector3 t = new Vector3(584, 1.79f, 498);
-            car.transform.position = t;
+            car.transform.position = new Vector3(584, 1.79f, 498);
             car.transform.rotation = Quaternion.Euler(0, 0, 0);
             car.GetComponent<Rigidbody>().isKinematic = false;
             parkingPoint.SetActive(true);
@@ -148,8 +143,7 @@ public class play : MonoBehaviour
 
         if (levelCondition == 6)
         {
-            Vector3 t = new Vector3(188, 1.79f, 701);
-            car.transform.position = t;
+            car.transform.position = new Vector3(188, 1.79f, 701);
             car.transform.rotation = Quaternion.Euler(0, 90, 0);
             car.GetComponent<Rigidbody>().isKinematic = false;
             parkingPoint.SetActive(true);
@@ -162,8 +156,7 @@ public class play : MonoBehaviour
 
         if (levelCondition == 7)
         {
-            Vector3 t = new Vector3(458, 1.79f, 510);
-            car.transform.position = t;
+            car.transform.position = new Vector3(458, 1.79f, 510);
             car.transform.rotation = Quaternion.Euler(0, 90, 0);
             car.GetComponent<Rigidbody>().isKinematic = false;
             parkingPoint.SetActive(true);
@@ -175,8 +168,7 @@ public class play : MonoBehaviour
         // Level 8 starts exactly like level 2, because its first phase replays that sequence.
         if (levelCondition == 8)
         {
-            Vector3 t = new Vector3(188, 1.79f, 701);
-            car.transform.position = t;
+            car.transform.position = new Vector3(188, 1.79f, 701);
             car.transform.rotation = Quaternion.Euler(0, 90, 0);
             car.GetComponent<Rigidbody>().isKinematic = false;
             parkingPoint.SetActive(true);
@@ -293,7 +285,6 @@ public class play : MonoBehaviour
         Time.timeScale = 1;
         AudioListener.pause = false;
         
-        int levelCondition1 = PlayerPrefs.GetInt("levelConditions");
         levelStarted = true;
         int levelCondition = PlayerPrefs.GetInt("levelConditions");
         if (levelCondition == 1)
